@@ -148,6 +148,10 @@ public class TrackManager : MonoBehaviour
 		{
 			playerObj = GameObject.FindGameObjectWithTag("Player") ;
 		}
+		if(playerObj.transform.position.z >= ingameTracksObjsList.Last.Value.transform.position.z - trackObjExtents.z)
+		{
+			AppendNewTrack();
+		}
 		// Moves the oldest section to the front without drawing from the pool, then clears the
 		// flag.
 		if(createNew)//if condition becomes true once only, never execute the below lines, if false at all times

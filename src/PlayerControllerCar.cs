@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PlayerController : MonoBehaviour {
+public class PlayerControllerCar : MonoBehaviour {
 
 	public float xSpeed;
 	public float ySpeed;
@@ -31,6 +31,8 @@ public class PlayerController : MonoBehaviour {
 	public bool isBreaked = false;
 	
 	public bool fixedTouchAcce;
+	public float distanceTraveled;
+	public int closePasses;
 	
 	public enum GameControls{
 		
@@ -100,6 +102,7 @@ public class PlayerController : MonoBehaviour {
 		yMove = yInput * ySpeed ;
 		
 		Speed= rigidbody.velocity.magnitude;
+		distanceTraveled += Speed * Time.deltaTime;
 		
 		RotateWheel();
 		
@@ -286,6 +289,10 @@ public class PlayerController : MonoBehaviour {
 
 
 	
+	void closeCrossHandler(){
+		closePasses++;
+	}
+
 	void FixedUpdate(){
 		Control ();
 	}
