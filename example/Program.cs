@@ -23,5 +23,57 @@ if (scene == "game")
 			s, car.transform.position.z, car.transform.position.x, car.Speed, car.distanceTraveled, car.closePasses, pool.MAX_AI_CARS_IN_GAME, road, cars);
 	}
 }
+else if (scene == "effects")
+{
+	Scenes.EffectsScene();
+	Engine.Run(1);
+	Input.mousePosition = new Vector3(520, 300, 0);
+	Input.mouseButton = true;
+	Engine.Run(1);
+	Input.mouseButton = false;
+	GameObject effect = GameObject.Find("Explosion(Clone)");
+	Console.WriteLine("click at {0}: effect at {1} facing {2}", Input.mousePosition, effect.transform.position, effect.transform.forward);
+	Mesh shared = GameObject.Find("WFX_Demo").GetComponent<WFX_Demo>().effect.transform.FindChild("Sparks").GetComponent<ParticleSystemRenderer>().mesh;
+	Transform sparks = effect.transform.FindChild("Sparks");
+	Console.WriteLine("billboard vertex 0 {0}, in the world {1}; shared mesh vertex 0 {2}",
+		sparks.GetComponent<ParticleSystemRenderer>().mesh.vertices[0], sparks.rotation * sparks.GetComponent<ParticleSystemRenderer>().mesh.vertices[0], shared.vertices[0]);
+	Light light = effect.transform.FindChild("Light").GetComponent<Light>();
+	bool lit = light.enabled, lightGone = false;
+	while (effect)
+	{
+		Engine.Run(1);
+		if (!lightGone && !light)
+		{
+			lightGone = true;
+			Console.WriteLine("{0:F2}s light removed", Time.time);
+		}
+		else if (!lightGone && light.enabled != lit)
+		{
+			lit = light.enabled;
+			Console.WriteLine("{0:F2}s light {1}", Time.time, lit ? "on" : "off");
+		}
+	}
+	Console.WriteLine("{0:F2}s effect destroyed", Time.time);
+	Input.axes["Mouse X"] = 1;
+	Input.axes["Mouse Y"] = 1;
+	Engine.Run(10);
+	Console.WriteLine("mouse turned 10 frames: camera angles {0}", Camera.main.transform.localEulerAngles);
+}
+else if (scene == "colorpicker")
+{
+	Scenes.ColorPickerScene();
+	Engine.Run(1);
+	ColorPicker picker = GameObject.Find("ColorPicker").GetComponent<ColorPicker>();
+	Transform handle = GameObject.Find("Handle").transform;
+	Input.mouseButton = true;
+	for (int x = 320; x <= 480; x += 40)
+	{
+		Console.WriteLine("hue {0:F2} handle x {1:F2} label {2}", picker.color.h, handle.position.x, GUI.drawn[0].text);
+		Input.mousePosition = new Vector3(x, 240, 0);
+		Engine.Run(1);
+		Console.Write("mouse at x {0}: ", x);
+	}
+	Console.WriteLine("hue {0:F2} handle x {1:F2} label {2}", picker.color.h, handle.position.x, GUI.drawn[0].text);
+}
 else
-	Console.WriteLine("usage: game [oneWay|twoWay] [seconds]");
+	Console.WriteLine("usage: game [oneWay|twoWay] [seconds] | effects | colorpicker");

@@ -105,4 +105,54 @@ public static class Scenes
 		touch.AddComponent<TouchController>().analogController = new TouchScreenVal { area = new Rect(20, 130, 160, 160) };
 		touch.SetActive(true);
 	}
+
+	public static void EffectsScene()
+	{
+		Engine.Reset();
+		GameObject prefabs = New("Prefabs", null);
+
+		GameObject camera = MainCamera(new Vector3(0, 1, -10));
+		camera.AddComponent<MouseLook>();
+		camera.AddComponent<Rigidbody>();
+		camera.SetActive(true);
+
+		GameObject effect = New("Explosion", prefabs.transform);
+		ParticleSystem particles = effect.AddComponent<ParticleSystem>();
+		particles.duration = 2;
+		particles.loop = false;
+		effect.AddComponent<WFX_AutoDestructShuriken>();
+		effect.AddComponent<WFX_Demo_RandomDir>();
+		GameObject light = New("Light", effect.transform);
+		light.AddComponent<Light>();
+		light.AddComponent<WFX_LightFlicker>().time = 0.1f;
+		light.AddComponent<WFX_Demo_DeleteAfterDelay>().delay = 1;
+		GameObject sparks = New("Sparks", effect.transform);
+		Mesh quad = new Mesh { name = "Quad" };
+		quad.vertices = new Vector3[] { new Vector3(-0.5f, -0.5f, 0), new Vector3(0.5f, -0.5f, 0), new Vector3(-0.5f, 0.5f, 0), new Vector3(0.5f, 0.5f, 0) };
+		sparks.AddComponent<ParticleSystemRenderer>().mesh = quad;
+		sparks.AddComponent<WFX_ParticleMeshBillboard>();
+
+		GameObject demo = New("WFX_Demo", null);
+		demo.AddComponent<WFX_Demo>().effect = effect;
+		demo.SetActive(true);
+
+		GameObject wall = Box("Wall", null, "Untagged", new Vector3(10, 10, 1));
+		wall.transform.position = new Vector3(0, 1, 5);
+		wall.AddComponent<WFX_Demo_Wall>().demo = demo.GetComponent<WFX_Demo>();
+		wall.SetActive(true);
+	}
+
+	public static void ColorPickerScene()
+	{
+		Engine.Reset();
+		MainCamera(new Vector3(0, 0, -10)).SetActive(true);
+
+		GameObject picker = New("ColorPicker", null);
+		picker.AddComponent<ColorPicker>().color = new HSBColor { h = 0.25f, s = 1, b = 1, a = 1 };
+		picker.AddComponent<ExampleColorReceiver>();
+		GameObject bar = Box("HueBar", picker.transform, "Untagged", new Vector3(4, 0.5f, 0.1f));
+		bar.AddComponent<ColorHuePicker>();
+		bar.AddComponent<Draggable>().handle = New("Handle", bar.transform).transform;
+		picker.SetActive(true);
+	}
 }
