@@ -66,7 +66,6 @@ public static class Scenes
 
 		GameObject player = New("Player", null);
 		player.tag = "Player";
-		player.transform.position = new Vector3(1.33f, -1.1f, 0);
 		PlayerControllerCar car = player.AddComponent<PlayerControllerCar>();
 		car.xSpeed = 6;
 		car.ySpeed = 30;
@@ -80,6 +79,7 @@ public static class Scenes
 		car.wheelRRTrans = New("wheelRR", player.transform).transform;
 		player.AddComponent<Rigidbody>();
 		Box("collider", player.transform, "PlayerCollider", new Vector3(1.8f, 1.5f, 4));
+		player.transform.position = new Vector3(1.33f, -1.1f, 0);
 		player.SetActive(true);
 
 		GameObject track = New("TrackManager", null);
