@@ -26,12 +26,7 @@ if (scene == "game")
 else if (scene == "effects")
 {
 	Scenes.EffectsScene();
-	Engine.Run(1);
-	Input.mousePosition = new Vector3(520, 300, 0);
-	Input.mouseButton = true;
-	Engine.Run(1);
-	Input.mouseButton = false;
-	GameObject effect = GameObject.Find("Explosion(Clone)");
+	GameObject effect = Scenes.ClickTheWall();
 	Console.WriteLine("click at {0}: effect at {1} facing {2}", Input.mousePosition, effect.transform.position, effect.transform.forward);
 	Mesh shared = GameObject.Find("WFX_Demo").GetComponent<WFX_Demo>().effect.transform.FindChild("Sparks").GetComponent<ParticleSystemRenderer>().mesh;
 	Transform sparks = effect.transform.FindChild("Sparks");

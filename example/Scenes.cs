@@ -142,6 +142,16 @@ public static class Scenes
 		wall.SetActive(true);
 	}
 
+	public static GameObject ClickTheWall()
+	{
+		Engine.Run(1);
+		Input.mousePosition = new Vector3(520, 300, 0);
+		Input.mouseButton = true;
+		Engine.Run(1);
+		Input.mouseButton = false;
+		return GameObject.Find("Explosion(Clone)");
+	}
+
 	public static void ColorPickerScene()
 	{
 		Engine.Reset();

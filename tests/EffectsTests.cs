@@ -7,12 +7,7 @@ public class EffectsTests
 	static GameObject Click()
 	{
 		Scenes.EffectsScene();
-		Engine.Run(1);
-		Input.mousePosition = new Vector3(520, 300, 0);
-		Input.mouseButton = true;
-		Engine.Run(1);
-		Input.mouseButton = false;
-		return GameObject.Find("Explosion(Clone)");
+		return Scenes.ClickTheWall();
 	}
 
 	static void Near(Vector3 expected, Vector3 actual)
