@@ -57,7 +57,12 @@ public class AICarManager : MonoBehaviour
 		}
 		if (removeCar) 
 		{
-			inGameAiCarsList.Remove (aiCarsArray [Random.Range(0, totalAICarsObjects)]);
+			if (inGameAiCarsList.Count > 0) 
+			{
+				GameObject removed = inGameAiCarsList [Random.Range(0, inGameAiCarsList.Count)] as GameObject;
+				inGameAiCarsList.Remove (removed);
+				removed.SetActive (false);
+			}
 			removeCar = false;
 		}
 	}

@@ -65,7 +65,7 @@ public class AIPoolManager : MonoBehaviour
 	{
 		distanceTraveled = (int) playerObj.GetComponent<PlayerControllerCar>().distanceTraveled;
 		// Raises the cap by one at each step of DISTANCE_TO_INCREASE_CARS, up to 10.
-		if (distanceTraveled == nextDistance && MAX_AI_CARS_IN_GAME < 10) 
+		if (distanceTraveled >= nextDistance && MAX_AI_CARS_IN_GAME < 10) 
 		{
 			nextDistance += DISTANCE_TO_INCREASE_CARS;
 			MAX_AI_CARS_IN_GAME++;

@@ -123,7 +123,7 @@ public class PlayerControllerCar : MonoBehaviour {
 		
 		if(flag){
 			isBreaked = true;
-			ySpeed=yNomalSpeed;
+			ySpeed=yBreakSpeed;
 		}else{
 			isBreaked = false;
 			ySpeed=yNomalSpeed;

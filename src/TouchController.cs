@@ -27,6 +27,10 @@ public class TouchController : MonoBehaviour
 		// Start only looks up the car when a Player exists, so the lookup is retried here.
 		if(playerControllerScript == null)
 		{
+			if(GameObject.FindGameObjectWithTag("Player")==null)
+			{
+				return;
+			}
 			playerControllerScript = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControllerCar>();
 		}
 

@@ -110,6 +110,9 @@ public class GameTests
 		Touch(new Vector2(400, 300));
 		Engine.Run(1);
 		Assert.Equal(0f, car.inputHorizontal);
+		Engine.Reset();
+		new GameObject("TouchController").AddComponent<TouchController>();
+		Engine.Run(1);
 	}
 
 	[Fact]
@@ -172,8 +175,11 @@ public class GameTests
 		Player().distanceTraveled = Constants.DISTANCE_TO_INCREASE_CARS - 0.1f;
 		Engine.Run(1);
 		Assert.Equal(Constants.MAX_AI_CARS_IN_GAME + 1, pool.MAX_AI_CARS_IN_GAME);
+		Player().distanceTraveled = 2 * Constants.DISTANCE_TO_INCREASE_CARS + 5;
+		Engine.Run(1);
+		Assert.Equal(Constants.MAX_AI_CARS_IN_GAME + 2, pool.MAX_AI_CARS_IN_GAME);
 		pool.MAX_AI_CARS_IN_GAME = 10;
-		Player().distanceTraveled = 2 * Constants.DISTANCE_TO_INCREASE_CARS - 0.1f;
+		Player().distanceTraveled = 3 * Constants.DISTANCE_TO_INCREASE_CARS - 0.1f;
 		Engine.Run(1);
 		Assert.Equal(10, pool.MAX_AI_CARS_IN_GAME);
 	}
@@ -269,12 +275,10 @@ public class GameTests
 		GameObject newCar = (GameObject)manager.inGameAiCarsList[0];
 		Assert.True(newCar.activeSelf);
 		Assert.Equal(new Vector3(4, -0.12f, Player().transform.position.z + 125), newCar.transform.position);
-		for (int i = 0; i < 500 && manager.inGameAiCarsList.Count > 0; i++)
-		{
-			manager.removeCar = true;
-			Engine.Run(1);
-		}
+		manager.removeCar = true;
+		Engine.Run(1);
 		Assert.Empty(manager.inGameAiCarsList);
+		Assert.False(newCar.activeSelf);
 	}
 
 	[Fact]
