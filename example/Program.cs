@@ -10,7 +10,7 @@ if (scene == "game")
 	PlayerControllerCar car = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControllerCar>();
 	AIPoolManager pool = GameObject.Find("AIPoolManager").GetComponent<AIPoolManager>();
 	TrackManager track = GameObject.Find("TrackManager").GetComponent<TrackManager>();
-	Console.WriteLine("game, " + mode + ": lanes " + string.Join(" ", Constants.INSTANTIATEPOINTSZ));
+	Console.WriteLine("game, " + mode + ": lanes " + string.Join(" ", Constants.INSTANTIATEPOINTSX));
 	for (int s = 1; s <= seconds; s++)
 	{
 		Engine.Run(50);

@@ -30,7 +30,7 @@ public class AIController : MonoBehaviour
 	public float distanceFromPlayer;
 	public float distanceFromPlayerX;
 	public float yPosition;
-	public float[] instantiatePointsZ;
+	public float[] instantiatePointsX;
 	public LanePositionType lanePosition;
 	public LanePositionType temp;
 	public bool changingLane; 
@@ -57,10 +57,10 @@ public class AIController : MonoBehaviour
 
 	public void Awake()
 	{
-		instantiatePointsZ = new float[]{Constants.INSTANTIATEPOINTSZ[0], 
-															 Constants.INSTANTIATEPOINTSZ[1], 
-															 Constants.INSTANTIATEPOINTSZ[2], 
-															 Constants.INSTANTIATEPOINTSZ[3]};
+		instantiatePointsX = new float[]{Constants.INSTANTIATEPOINTSX[0], 
+															 Constants.INSTANTIATEPOINTSX[1], 
+															 Constants.INSTANTIATEPOINTSX[2], 
+															 Constants.INSTANTIATEPOINTSX[3]};
 		gameManager = GameManager.Instance;
 		gameMode = gameManager.GameMode;
 		// OnEnable runs before Start on first activation, so it restores this Inspector speed
@@ -69,8 +69,8 @@ public class AIController : MonoBehaviour
 	}
 	public void Start ()
 	{
-		xMin = instantiatePointsZ[0];
-		xMax = instantiatePointsZ[3];
+		xMin = instantiatePointsX[0];
+		xMax = instantiatePointsX[3];
 		yInput = 1f;
 		ySpeed = yNormalSpeed;
 		yOriginalSpeed = ySpeed;
@@ -149,13 +149,13 @@ public class AIController : MonoBehaviour
 	{
 		// Leaves lanePosition unchanged when x is at least 0.2 from every lane, as in mid lane
 		// change.
-		if (checkIfAround(instantiatePointsZ[0]))
+		if (checkIfAround(instantiatePointsX[0]))
 			lanePosition = LanePositionType.leftMost;
-		else if(checkIfAround(instantiatePointsZ[1]))
+		else if(checkIfAround(instantiatePointsX[1]))
 			lanePosition = LanePositionType.left;
-		else if(checkIfAround(instantiatePointsZ[2]))
+		else if(checkIfAround(instantiatePointsX[2]))
 			lanePosition = LanePositionType.right;
-		else if(checkIfAround(instantiatePointsZ[3]))
+		else if(checkIfAround(instantiatePointsX[3]))
 			lanePosition = LanePositionType.rightMost;
 	}
 	bool checkIfAround(float point)

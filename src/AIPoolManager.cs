@@ -17,7 +17,7 @@ public class AIPoolManager : MonoBehaviour
 	public int totalPrefabs;
 	public bool spawningCar = false;
 	public int lastSpawnPrefab = 4;
-	private float[] instantiatePointsZ;
+	private float[] instantiatePointsX;
 	public LanePositionType lanePosition;
 	public LanePositionType temp;
 
@@ -31,10 +31,10 @@ public class AIPoolManager : MonoBehaviour
 	void Start()
 	{
 		gameManager = GameManager.Instance;
-		instantiatePointsZ = new float[]{Constants.INSTANTIATEPOINTSZ[0], 
-															 Constants.INSTANTIATEPOINTSZ[1], 
-															 Constants.INSTANTIATEPOINTSZ[2], 
-															 Constants.INSTANTIATEPOINTSZ[3]};
+		instantiatePointsX = new float[]{Constants.INSTANTIATEPOINTSX[0], 
+															 Constants.INSTANTIATEPOINTSX[1], 
+															 Constants.INSTANTIATEPOINTSX[2], 
+															 Constants.INSTANTIATEPOINTSX[3]};
 		totalPrefabs = aiCar.Length;
 		playerObj = GameObject.FindGameObjectWithTag ("Player");
 		instantiatePoint = new Vector3(0, -1.1f, 0.0f);
@@ -46,7 +46,7 @@ public class AIPoolManager : MonoBehaviour
 		// Random.Range with ints excludes the max, so cars appear 190, 200 or 210 units ahead.
 		instantiatePoint.z = playerPosition + 200f + 10 * Random.Range(-1, 2);
 		int lanToSpawn = Random.Range(0,4);
-		instantiatePoint.x = instantiatePointsZ[lanToSpawn];
+		instantiatePoint.x = instantiatePointsX[lanToSpawn];
 		int temp = Random.Range (0, totalPrefabs);
 		// Avoids repeating the previous prefab; the count check prevents an endless loop with one
 		// prefab. Starting at 4 excludes index 4 from the first spawn.

@@ -14,7 +14,7 @@ public class Constants
 	/// <summary>
 	/// The x of the four lanes, left to right.
 	/// </summary>
-	public static readonly float[] INSTANTIATEPOINTSZ = {-4f, -1.33f, 1.33f, 4f};
+	public static readonly float[] INSTANTIATEPOINTSX = {-4f, -1.33f, 1.33f, 4f};
 	public const int GENERATE_TRAFFIC_AT_SPEED = 10;
 	public const int MAX_AI_CARS_IN_GAME = 3;
 	public const int DISTANCE_TO_INCREASE_CARS = 300;

@@ -128,7 +128,7 @@ public class GameTests
 			foreach (AIController ai in Object.FindObjectsOfType<AIController>().Except(seen))
 			{
 				Assert.InRange(ai.transform.position.z - Player().transform.position.z, 189.9f, 210.1f);
-				Assert.Contains(ai.transform.position.x, Constants.INSTANTIATEPOINTSZ);
+				Assert.Contains(ai.transform.position.x, Constants.INSTANTIATEPOINTSX);
 				Assert.True(f - lastFrame >= 50);
 				lastFrame = f;
 				seen.Add(ai);
