@@ -32,7 +32,7 @@ public class AIController : MonoBehaviour
 	public float yPosition;
 	public float[] instantiatePointsX;
 	public LanePositionType lanePosition;
-	public LanePositionType temp;
+	public LanePositionType targetLane;
 	public bool changingLane; 
 	
 	private Vector3 rightForward; 
@@ -142,7 +142,7 @@ public class AIController : MonoBehaviour
 		ySpeed = yOriginalSpeed;
 		// Matching target and current lane lets Update end a lane change left over from before
 		// recycling; the close pass can be reported again.
-		temp = lanePosition;
+		targetLane = lanePosition;
 		reportedClose = false;
 	}
 	void getLane()
@@ -167,34 +167,34 @@ public class AIController : MonoBehaviour
 	}
 	void changeLane(){
 		getLane ();
-		temp = lanePosition;
+		targetLane = lanePosition;
 		// Outer lanes step one lane inward; the two inner lanes swap with each other. The
 		// indicator on the travel side is lit.
 		if (lanePosition == LanePositionType.left) 
 		{
 			xInput = 1f;
-			temp = LanePositionType.right;
+			targetLane = LanePositionType.right;
 			rightLight.SetActive (true);
 			changingLane = true;
 		} 
 		else if (lanePosition == LanePositionType.leftMost)
 		{
 			xInput = 1f;
-			temp = LanePositionType.left;
+			targetLane = LanePositionType.left;
 			rightLight.SetActive (true);
 			changingLane = true;
 		}
 		else if (lanePosition == LanePositionType.right)
 		{
 			xInput = -1f;
-			temp = LanePositionType.left;
+			targetLane = LanePositionType.left;
 			leftLight.SetActive (true);
 			changingLane = true;
 		}
 		else if (lanePosition == LanePositionType.rightMost)
 		{
 			xInput = -1f;
-			temp = LanePositionType.right;
+			targetLane = LanePositionType.right;
 			leftLight.SetActive (true);
 			changingLane = true;
 		}
@@ -331,7 +331,7 @@ public class AIController : MonoBehaviour
 			}
 		}
 		// Ends once getLane reports the target lane, x within 0.2 of it.
-		if (temp == lanePosition && changingLane) 
+		if (targetLane == lanePosition && changingLane) 
 		{
 			xInput = 0;
 			changingLane = false;

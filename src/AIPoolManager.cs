@@ -47,15 +47,15 @@ public class AIPoolManager : MonoBehaviour
 		instantiatePoint.z = playerPosition + 200f + 10 * Random.Range(-1, 2);
 		int lanToSpawn = Random.Range(0,4);
 		instantiatePoint.x = instantiatePointsX[lanToSpawn];
-		int temp = Random.Range (0, totalPrefabs);
+		int prefabIndex = Random.Range (0, totalPrefabs);
 		// Avoids repeating the previous prefab; the count check prevents an endless loop with one
 		// prefab. Starting at 4 excludes index 4 from the first spawn.
-		while (temp == lastSpawnPrefab && totalPrefabs > 1) 
+		while (prefabIndex == lastSpawnPrefab && totalPrefabs > 1) 
 		{
-			temp = Random.Range (0, totalPrefabs);
+			prefabIndex = Random.Range (0, totalPrefabs);
 		}
-		lastSpawnPrefab = temp;
-		aiCar [temp].Spawn (instantiatePoint);
+		lastSpawnPrefab = prefabIndex;
+		aiCar [prefabIndex].Spawn (instantiatePoint);
 		// spawningCar stays set for one second, so Update's automatic spawns come at most one per
 		// second.
 		yield return new WaitForSeconds(1.0f);
