@@ -53,10 +53,9 @@ public class PlayerControllerCar : MonoBehaviour {
 	
 	void OnEnable(){
 		
-		bool tmp = (PlayerPrefManger.GetIntPref(Constants.SELECTED_CONTROLS_KEY,0) == 1)?true:false;
 		// A stored value of 1 selects button steering. Any other value, including the default 0,
 		// selects tilt.
-		tiltControlsOn= !tmp;
+		tiltControlsOn= PlayerPrefManger.GetIntPref(Constants.SELECTED_CONTROLS_KEY,0) != 1;
 		
 	}
 	
@@ -283,7 +282,7 @@ public class PlayerControllerCar : MonoBehaviour {
 				
 			}
 		}else{
-			inputHorizontal=Input.GetAxis("Horizontal");;
+			inputHorizontal=Input.GetAxis("Horizontal");
 		}
 	}
 
