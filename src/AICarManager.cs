@@ -37,7 +37,7 @@ public class AICarManager : MonoBehaviour
 			aiCarsArray [totalAICarsObjects - 1- i] = Instantiate (aiCarsPrefabs [i]) as GameObject;
 			aiCarsArray [totalAICarsObjects - 1-i].SetActive (false);
 		}
-		maxAICars = 3;
+		maxAICars = Constants.MAX_AI_CARS_IN_GAME;
 		inGameAiCarsList = new ArrayList (maxAICars);
 		instantiatePoint = new Vector3(rightInstantiatePoint, -0.12f, 0.0f);
 	}
