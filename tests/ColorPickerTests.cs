@@ -17,14 +17,14 @@ public class ColorPickerTests
 	}
 
 	[Fact]
-	public void J11_TheHandleStartsAtTheHueAndADragSetsThePickersHue()
+	public void TheHandleStartsAtTheHueAndADragSetsThePickersHue()
 	{
 		Assert.Equal(0.5f, DragToTheMiddle().color.h, 3);
 		Assert.Equal(0f, GameObject.Find("Handle").transform.position.x, 3);
 	}
 
 	[Fact]
-	public void J12_TheReceiverShowsThePickedColourAsHexBesideThePicker()
+	public void TheReceiverShowsThePickedColourAsHexBesideThePicker()
 	{
 		DragToTheMiddle();
 		Assert.Equal("#00FFFF", GUI.drawn[0].text);

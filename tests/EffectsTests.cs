@@ -17,7 +17,7 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void J10_MouseLookTurnsTheCameraWithThePitchClampedAndFreezesItsBody()
+	public void MouseLookTurnsTheCameraWithThePitchClampedAndFreezesItsBody()
 	{
 		Scenes.EffectsScene();
 		Input.axes["Mouse X"] = 1;
@@ -43,7 +43,7 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void J13_AClickOnTheWallSpawnsTheEffectAtTheHitFacingAlongTheNormal()
+	public void AClickOnTheWallSpawnsTheEffectAtTheHitFacingAlongTheNormal()
 	{
 		GameObject effect = Click();
 		Assert.Equal(new Vector3(4.19f, 3.09f, 4.5f).ToString(), effect.transform.position.ToString());
@@ -51,7 +51,7 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void J14_TheEffectIsDestroyedOnceItsParticlesDieAndItsLightAfterItsDelay()
+	public void TheEffectIsDestroyedOnceItsParticlesDieAndItsLightAfterItsDelay()
 	{
 		GameObject effect = Click();
 		GameObject light = effect.transform.FindChild("Light").gameObject;
@@ -81,7 +81,7 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void J15_TheEffectTakesARandomRotationBetweenMinAndMaxOnAwake()
+	public void TheEffectTakesARandomRotationBetweenMinAndMaxOnAwake()
 	{
 		Scenes.EffectsScene();
 		GameObject prefab = GameObject.Find("WFX_Demo").GetComponent<WFX_Demo>().effect;
@@ -95,7 +95,7 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void J16_TheLightTogglesEveryTimeSeconds()
+	public void TheLightTogglesEveryTimeSeconds()
 	{
 		Light light = Click().transform.FindChild("Light").GetComponent<Light>();
 		List<float> toggles = new List<float>();
@@ -113,7 +113,7 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void J17_TheBillboardTurnsItsOwnMeshCopyToFaceTheCamera()
+	public void TheBillboardTurnsItsOwnMeshCopyToFaceTheCamera()
 	{
 		Transform sparks = Click().transform.FindChild("Sparks");
 		Input.axes["Mouse X"] = 1;

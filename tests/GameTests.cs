@@ -36,7 +36,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J1_PlayerDrivesAtItsSpeedAndSteersByTiltWithinItsLimits()
+	public void PlayerDrivesAtItsSpeedAndSteersByTiltWithinItsLimits()
 	{
 		Scenes.GameScene(GameModes.oneWay);
 		PlayerControllerCar car = Player();
@@ -52,7 +52,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J2_BottomQuarterTouchesBoostOnTheRightAndBrakeOnTheLeft()
+	public void BottomQuarterTouchesBoostOnTheRightAndBrakeOnTheLeft()
 	{
 		Scenes.GameScene(GameModes.oneWay);
 		PlayerControllerCar car = Player();
@@ -97,7 +97,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J3_ATouchInTheStickAreaSteersTheCarAndTheStickIsDrawn()
+	public void ATouchInTheStickAreaSteersTheCarAndTheStickIsDrawn()
 	{
 		Scenes.GameScene(GameModes.oneWay);
 		GameManager.Instance.GameControl = GameControls.touch;
@@ -116,7 +116,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J4_TrafficSpawnsAheadInALaneAtMostOnceASecondUpToTheCap()
+	public void TrafficSpawnsAheadInALaneAtMostOnceASecondUpToTheCap()
 	{
 		Scenes.GameScene(GameModes.oneWay);
 		Random.seed = 4;
@@ -185,7 +185,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J5_AICarsKeepTheirLaneFollowTheCarAheadAndBrakeForThePlayer()
+	public void AICarsKeepTheirLaneFollowTheCarAheadAndBrakeForThePlayer()
 	{
 		AIPoolManager pool = QuietGame(GameModes.twoWay);
 		AIController ahead = Car(pool, 0, 4, 80), follower = Car(pool, 2, 4, 65), oncoming = Car(pool, 1, -4, 80), behind = Car(pool, 1, 1.33f, -6);
@@ -201,7 +201,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J6_AFasterCarOvertakesWithItsIndicatorFlickeringUntilItReachesTheLane()
+	public void AFasterCarOvertakesWithItsIndicatorFlickeringUntilItReachesTheLane()
 	{
 		AIPoolManager pool = QuietGame(GameModes.oneWay);
 		Car(pool, 0, -4, 80);
@@ -238,7 +238,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J7_ACloseCallIsReportedOncePerSpawnAndPassedCarsAreRecycled()
+	public void ACloseCallIsReportedOncePerSpawnAndPassedCarsAreRecycled()
 	{
 		AIPoolManager pool = QuietGame(GameModes.oneWay);
 		AIController ai = Car(pool, 0, 4, 1);
@@ -264,7 +264,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J8_AICarManagerPoolsTwoCopiesPerPrefabAndPutsANewCarAhead()
+	public void AICarManagerPoolsTwoCopiesPerPrefabAndPutsANewCarAhead()
 	{
 		QuietGame(GameModes.oneWay);
 		AICarManager manager = GameObject.Find("AICarManager").GetComponent<AICarManager>();
@@ -282,7 +282,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J9_TheRoadIsLaidAheadAndWrapsBackToZeroWithThePlayer()
+	public void TheRoadIsLaidAheadAndWrapsBackToZeroWithThePlayer()
 	{
 		QuietGame(GameModes.oneWay);
 		TrackManager track = GameObject.Find("TrackManager").GetComponent<TrackManager>();
